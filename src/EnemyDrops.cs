@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class EnemyDrops  {
+	public int ID;
+	public float dropPerc;
+
+}
