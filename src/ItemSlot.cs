@@ -14,9 +14,9 @@ public class ItemSlot : MonoBehaviour {
         img = GetComponent<Image>();
         player = GameObject.Find("Player").GetComponent<Player>();
 
-        // Slot numbers start at 1, so with slotsAvailable 3 the slots numbered 3 and above appear
-        // locked and only slots 1 and 2 stay open.
-        if (player.slotsAvailable <= slotNumber) {
+        // Slot numbers start at 1, so with slotsAvailable 3 the slots numbered 4 and above appear
+        // locked and slots 1 to 3 stay open.
+        if (player.slotsAvailable < slotNumber) {
             locked();
         }
     }

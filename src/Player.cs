@@ -161,8 +161,8 @@ public class Player : MonoBehaviour {
 		gm.xpEarnedInSession += inc;
 
 		xp += inc;
-		// The threshold is XPMax + 1, so with XPMax 100 the level comes at 101 xp, not 100.
-		if (xp >= XPMax + 1 && xpLevel < levelCap) {
+		// The level comes when xp reaches XPMax, the experience needed for the next level.
+		if (xp >= XPMax && xpLevel < levelCap) {
 			print ("Entered Method with xpLevel:" + xpLevel + " Cap is:" + levelCap);
 			am.playSound("LevelUp");
 

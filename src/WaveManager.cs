@@ -269,10 +269,7 @@ public class WaveManager : MonoBehaviour {
 						break;
 
 					case (16) :
-					// This slot uses "Troublemaker" while the others use "TroubleMaker";
-					// Resources.Load matches the name as given, so the two spellings are loaded as
-					// separate paths.
-					w.enemyL1Prefab = "Troublemaker";
+					w.enemyL1Prefab = "TroubleMaker";
 					w.enemyL2Prefab = "WhiteBelt";
 					w.enemyR1Prefab = "TroubleMaker";
 					w.enemyR2Prefab = "Empty";

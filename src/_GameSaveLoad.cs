@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.IO; 
 using System;
-using System.Runtime.Remoting.Channels;
 using System.Collections.Generic;
 
 
