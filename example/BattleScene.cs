@@ -49,6 +49,7 @@ public static partial class Game
         GameObject canvas = Obj("Canvas");
         Add<Canvas>(canvas);
         Add<ClickManager_Battle>(canvas);
+        Add<SceneLoader>(Obj("SceneLoader"));
     }
 
     static void RegisterBattlePrefabs()

@@ -40,7 +40,7 @@ public static class Commands
                 case "key": Host.PressKey(w[1]); Host.Frame(); break;
                 case "gui": Host.PressGui(string.Join(" ", w.Skip(1))); Host.Frame(); break;
                 case "send": Send(w); Host.Frame(); break;
-                case "set": Set(Find(w[1]), F(w[2])); Host.Frame(); break;
+                case "set": SetValue(w); Host.Frame(); break;
                 case "screen": Screen(); break;
                 case "quit": Host.Quit(); return false;
                 default: Console.WriteLine("Unknown command: " + w[0]); break;
@@ -66,12 +66,19 @@ public static class Commands
     static void Send(string[] w)
     {
         GameObject target = Find(w[1]);
-        if (target != null) target.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+        string arg = w.Length > 3 ? string.Join(" ", w.Skip(3)) : null;
+        if (target != null) Host.UiEvent(() => target.SendMessage(w[2], arg));
+    }
+
+    static void SetValue(string[] w)
+    {
+        GameObject target = Find(w[1]);
+        float value = F(w[2]);
+        if (target != null) Host.UiEvent(() => Set(target, value));
     }
 
     static void Set(GameObject target, float value)
     {
-        if (target == null) return;
         Slider slider = target.GetComponent<Slider>();
         Scrollbar bar = target.GetComponent<Scrollbar>();
         if (slider != null) { slider.value = value; if (slider.onValueChanged != null) slider.onValueChanged(); }
