@@ -74,7 +74,7 @@ public static partial class Game
     {
         GameObject floor = Obj(name, y: -0.5f);
         floor.layer = 8;
-        Box(floor, 0, 0, 100, 1, 100);
+        Box(floor, 0, 0, 100, 1, 4);
     }
 
     // ---- MainMenu: everything that persists, then the press-any-key screen.

@@ -53,9 +53,11 @@ public static class Play
         Do("wait 1.6");
     }
 
+    /// <summary>Live enemies; arrived ones can be clicked.</summary>
     public static GameObject[] Enemies(bool arrived = true)
     {
-        return Host.Objects.Where(g => g.tag == "Enemy" && (!arrived || g.GetComponent<BoxCollider>().enabled)).ToArray();
+        return Host.Objects.Where(g => g.tag == "Enemy" && g.GetComponent<Enemy>().health > 0
+            && (!arrived || g.GetComponent<BoxCollider>().enabled)).ToArray();
     }
 
     /// <summary>Clicks enemies that have arrived until the wave number moves on (or seconds run out).</summary>

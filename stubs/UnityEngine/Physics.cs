@@ -88,7 +88,9 @@ namespace UnityEngine
 
         static IEnumerable<BoxCollider> Colliders()
         {
-            return Host.Objects.SelectMany(g => g.GetComponents<BoxCollider>()).Where(c => c.enabled);
+            foreach (GameObject g in World.objects)
+                foreach (Component c in g.components)
+                    if (c is BoxCollider box && box.enabled && g.activeInHierarchy) yield return box;
         }
 
         /// <summary>The nearest enabled collider under the ray's point.</summary>
