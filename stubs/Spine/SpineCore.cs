@@ -263,7 +263,7 @@ namespace Spine {
 		public event EventDelegate Event;
 
 		class Track {
-			internal TrackEntry current;
+			internal TrackEntry current, previous;
 			internal List<TrackEntry> queue = new List<TrackEntry>();
 		}
 
@@ -333,6 +333,7 @@ namespace Spine {
 					TrackEntry next = track.queue[0];
 					track.queue.RemoveAt(0);
 					next.time = current.time - next.delay;
+					track.previous = current;
 					SetCurrent(i, track, next);
 				} else if (!current.loop && current.time >= current.endTime) {
 					EndEntry(i, current);
@@ -343,16 +344,23 @@ namespace Spine {
 		/// <summary>Poses the skeleton and calls Event for each keyed event the time passed.</summary>
 		public void Apply (Skeleton skeleton) {
 			for (int i = 0; i < tracks.Count; i++) {
-				TrackEntry current = tracks[i].current;
-				if (current == null || current.time < 0) continue;
-				fired.Count = 0;
-				current.animation.Apply(skeleton, current.lastTime, current.time, current.loop, fired);
-				current.lastTime = current.time;
-				Event[] events = new Event[fired.Count];
-				Array.Copy(fired.Items, events, fired.Count);
-				foreach (Event e in events)
-					if (Event != null) Event(this, i, e);
+				Track track = tracks[i];
+				if (track.previous != null) { // The entry that just gave way still fires its last events.
+					ApplyEntry(i, skeleton, track.previous);
+					track.previous = null;
+				}
+				if (track.current != null && track.current.time >= 0) ApplyEntry(i, skeleton, track.current);
 			}
+		}
+
+		void ApplyEntry (int trackIndex, Skeleton skeleton, TrackEntry entry) {
+			fired.Count = 0;
+			entry.animation.Apply(skeleton, entry.lastTime, entry.time, entry.loop, fired);
+			entry.lastTime = entry.time;
+			Event[] events = new Event[fired.Count];
+			Array.Copy(fired.Items, events, fired.Count);
+			foreach (Event e in events)
+				if (Event != null) Event(this, trackIndex, e);
 		}
 	}
 }
