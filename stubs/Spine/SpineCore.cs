@@ -218,7 +218,6 @@ namespace Spine {
 		}
 
 		public string Name { get { return name; } }
-		public float Duration { get { return duration; } }
 
 		/// <summary>Poses the skeleton at time; a looping animation wraps both times into its length.</summary>
 		public void Apply (Skeleton skeleton, float lastTime, float time, bool loop, ExposedList<Event> events) {
