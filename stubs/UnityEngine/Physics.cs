@@ -55,7 +55,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         internal Vector3 velocity;
 
         /// <summary>A force over one physics step on a body of mass 1.</summary>
@@ -64,7 +63,7 @@ namespace UnityEngine
         internal void Step()
         {
             BoxCollider box = GetComponent<BoxCollider>();
-            if (isKinematic || !useGravity || box == null) return;
+            if (isKinematic || box == null) return;
             if (velocity.y <= 0 && Physics.Under(box, box.min.y, box.min.y) != null) { velocity = Vector3.zero; return; }
             velocity.y -= 9.81f * Time.deltaTime;
             Vector3 move = velocity * Time.deltaTime;
