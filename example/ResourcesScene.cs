@@ -78,7 +78,7 @@ public static partial class Game
             c.chestLevelText = Label("ChestLevelText", chestCanvas);
             c.level0Items = Drops(0, 60, 3, 40, 5, 10);
             c.level1Items = Drops(0, 80, 2, 40, 4, 40);
-            c.level2Items = Drops(1, 50, 7, 30, 8, 20);
+            c.level2Items = Drops(1, 50, 7, 30, 8, 20, 6, 20);
             c.level3Items = Drops(6, 50, 8, 50);
             c.level4Items = Drops(6, 100, 8, 100);
         });
