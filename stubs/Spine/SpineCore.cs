@@ -131,8 +131,8 @@ namespace Spine {
 		abstract public void Apply (Skeleton skeleton, float lastTime, float time, ExposedList<Event> firedEvents, float alpha);
 	}
 
-	/// <summary>frames holds [time, x, y] for each key; the values are added to the setup position.</summary>
-	public class TranslateTimeline : CurveTimeline {
+	/// <summary>frames holds [time, x, y] for each key. Only ScaleTimeline derives from it and applies them.</summary>
+	abstract public class TranslateTimeline : CurveTimeline {
 		internal int boneIndex;
 		internal float[] frames;
 
@@ -147,23 +147,6 @@ namespace Spine {
 			frames[frameIndex] = time;
 			frames[frameIndex + 1] = x;
 			frames[frameIndex + 2] = y;
-		}
-
-		override public void Apply (Skeleton skeleton, float lastTime, float time, ExposedList<Event> firedEvents, float alpha) {
-			if (time < frames[0]) return;
-			Bone bone = skeleton.bones.Items[boneIndex];
-			float x, y;
-			if (time >= frames[frames.Length - 3]) {
-				x = frames[frames.Length - 2];
-				y = frames[frames.Length - 1];
-			} else {
-				int frame = Animation.binarySearch(frames, time, 3);
-				float percent = GetCurvePercent(frame / 3 - 1, (time - frames[frame - 3]) / (frames[frame] - frames[frame - 3]));
-				x = frames[frame - 2] + (frames[frame + 1] - frames[frame - 2]) * percent;
-				y = frames[frame - 1] + (frames[frame + 2] - frames[frame - 1]) * percent;
-			}
-			bone.x += (bone.data.x + x - bone.x) * alpha;
-			bone.y += (bone.data.y + y - bone.y) * alpha;
 		}
 	}
 
