@@ -80,8 +80,9 @@ public class BackgroundAudio : MonoBehaviour
 
 	public void stopAll()
 	{
-		// Stops every source on this object so a new scene's track never overlaps the previous
-		// one.
+		// Stops every source on this object, and every pending track and end timer, so a new
+		// scene's track never overlaps the previous one.
+		StopAllCoroutines();
 		foreach(AudioSource a in audio)
 		{
 			a.Stop();

@@ -37,8 +37,9 @@ public class PotAnimationController : MonoBehaviour {
 
 		case "hit":
 			skeletonAnimation.enabled = true;
-			// Every hit starts its own timer, so an earlier timer can disable the skeleton before
-			// a later hit's half second ends.
+			// Every hit replaces any earlier timer, so the skeleton plays a full half second after
+			// the latest hit.
+			StopAllCoroutines();
 			StartCoroutine (delayedAnimationDisable (0.5f));
 			break;
 		

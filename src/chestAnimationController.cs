@@ -18,7 +18,7 @@ public class chestAnimationController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The skeleton plays for 0.1 s and then freezes until a hit. Each hit enables it and
-		// starts its own 0.5 s timer, so an earlier timer can freeze a later hit early.
+		// replaces any earlier timer with its own 0.5 s one.
 		StartCoroutine(delayedAnimationDisable(0.1f));
 	
 	}
@@ -28,6 +28,7 @@ public class chestAnimationController : MonoBehaviour {
 		{
 		case Animations.hit:
 			skeletonAnimation.enabled = true;
+			StopAllCoroutines();
 			StartCoroutine (delayedAnimationDisable (.5f));
 
 			break;

@@ -59,6 +59,7 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { World.StopCoroutines(this); }
         public static void print(object message) { Console.WriteLine(message); }
     }
 
