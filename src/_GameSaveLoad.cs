@@ -131,9 +131,10 @@ public class _GameSaveLoad : MonoBehaviour {
 		// this is the blank object we are creating            
 		myData = new UserData();
 
-		// Only a present "firstPlay" key causes the XML file to be read. clearPrefs removes it,
-		// and the next Start then treats the player as new.
-		if (PlayerPrefs.HasKey("firstPlay"))
+		// Only a present "firstPlay" key and a saved, non-empty SaveData.xml cause the file to be
+		// read. clearPrefs removes the key, and the next Start then treats the player as new.
+		FileInfo saved = new FileInfo(Path.Combine(_FileLocation, _FileName));
+		if (PlayerPrefs.HasKey("firstPlay") && saved.Exists && saved.Length > 0)
 		{
 			print ("Returning Player..");
 			load();
@@ -203,7 +204,8 @@ public class _GameSaveLoad : MonoBehaviour {
 	}
 	/// <summary>
 	/// File.OpenText throws if SaveData.xml does not exist. If the file is empty, myData keeps the
-	/// blank object from Start, so every value applied below is zero, false or null.
+	/// blank object from Start, so every value applied below is zero, false or null; Start calls
+	/// this only for a saved, non-empty file.
 	/// </summary>
 	public void load(){
 
@@ -370,7 +372,7 @@ public class _GameSaveLoad : MonoBehaviour {
 	private void CreateXML() {
 		StreamWriter writer; 
 		// CreateText creates or truncates the file, so each save replaces the whole file.
-		FileInfo t = new FileInfo(_FileLocation + "\\" + _FileName); 
+		FileInfo t = new FileInfo(Path.Combine(_FileLocation, _FileName)); 
 		if(!t.Exists) { 
 			writer = t.CreateText(); 
 		} 
@@ -382,7 +384,7 @@ public class _GameSaveLoad : MonoBehaviour {
 
 	private void LoadXML()
 	{
-		StreamReader r = File.OpenText(_FileLocation  + "\\"+ _FileName);
+		StreamReader r = File.OpenText(Path.Combine(_FileLocation, _FileName));
 		string _info = r.ReadToEnd();
 		r.Close();
 		_data=_info;

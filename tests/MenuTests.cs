@@ -115,7 +115,10 @@ public class MenuTests
     public void QuittingSavesAndTheNextStartLoadsItBackUntilPrefsAreCleared()
     {
         Play.Start();
+        Play.Do("wait 0.1");
+        Play.Start(keepData: true);
         Play.ToResources();
+        Play.NoErrors();
         Play.Player.souls = 42;
         Play.Player.weaponSlot = Play.Get<ItemDatabase>("Item Database").items[7];
         Play.Player.hasWeapon = true;
@@ -124,7 +127,7 @@ public class MenuTests
         Play.Gm.missionsUnlocked.Add("GrandChase");
         Play.Do("quit");
         string data = Application.persistentDataPath;
-        Assert.True(File.Exists(data + "\\SaveData.xml"));
+        Assert.True(File.Exists(Path.Combine(data, "SaveData.xml")));
 
         Play.Start(keepData: true);
         Play.Do("wait 0.1");
