@@ -36,6 +36,7 @@ public class Chest : MonoBehaviour {
 	/// unset levels fall back to defaultChestCost.
 	/// </summary>
 	void setUI(){
+		chestCost = defaultChestCost;
 		foreach(ResourceUpgrade ru in ud.resourceUpgrades){
 
 

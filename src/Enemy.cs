@@ -80,15 +80,16 @@ public class Enemy : MonoBehaviour {
 	{
 		//drop soul items depending on amount of souls
 		str0 = souls.ToString();
-		// A souls value of 0 gives digit 0 and a division by zero; a negative souls value gives
+		// A souls value below 1 gives digit 0 and drops no soul; a negative souls value gives
 		// "-", which int.Parse cannot read.
 		str0 = str0.Substring(0,1);
 		int1 = int.Parse(str0);
-		int2 = (int)souls/int1; //the actual value each soul should have!
+		int2 = int1 == 0 ? 0 : (int)souls/int1; //the actual value each soul should have!
 		for (int0 = 1;int0 <= int1;int0++)
 		{
 			soul = (GameObject)Instantiate(Resources.Load("Prefabs/Inventory/SoulDrop"));
-			soul.GetComponent<SoulDrop>().qty = int2;
+			// The first souls take one more each for the remainder, so together they hold all souls.
+			soul.GetComponent<SoulDrop>().qty = int2 + (int0 <= (int)souls % int1 ? 1 : 0);
 			soul.transform.position = new Vector3 (transform.position.x, transform.position.y+2, -1);
 			rb = soul.GetComponent<Rigidbody>();
 			rb.AddForce(Vector3.up * 100);

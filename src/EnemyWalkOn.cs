@@ -114,9 +114,6 @@ public class EnemyWalkOn : MonoBehaviour {
     }
     IEnumerator delayedAttack(float delay, bool isFirst)
     {
-        // Random.Range with ints excludes the upper bound, so this yields 1 to numAttacks
-        // inclusive.
-        attackIndex = Random.Range(1, e.numAttacks + 1);
         if (!isFirst)
         {
             switch (attackIndex)
@@ -159,6 +156,9 @@ public class EnemyWalkOn : MonoBehaviour {
                 
             }
         }
+        // Random.Range with ints excludes the upper bound, so this yields 1 to numAttacks
+        // inclusive.
+        attackIndex = Random.Range(1, e.numAttacks + 1);
         yield return new WaitForSeconds(delay);
         // The index picked in this cycle drives the animation now and the hit count of the next
         // cycle, so animation and damage stay matched.

@@ -44,6 +44,8 @@ public class SoulDrop : MonoBehaviour {
 			    hit.point.y >= this.transform.position.y - p.magnetPower &
 			    hit.point.y <= this.transform.position.y + p.magnetPower)
 				movetoward (hit.point);
+			else
+				rb.isKinematic = false;
 		} else {
 			rb.isKinematic = false;
 		}

@@ -83,8 +83,14 @@ public class BattleTests
         Assert.Equal(100, p.hp);
 
         thug.GetComponent<Enemy>().critical = -1;
-        Play.Do("wait 2.1");
-        Assert.True(p.hp == 90 || p.hp == 80);
+        SkeletonAnimation skin = thug.GetComponent<SkeletonAnimation>();
+        for (int cycle = 0; cycle < 6; cycle++)
+        {
+            Play.Do("wait 2");
+            Assert.StartsWith("attack", skin.AnimationName);
+            Assert.Equal(skin.AnimationName == "attack1" ? 90 : 80, p.hp);
+            p.hp = 100;
+        }
         Assert.NotNull(Play.Obj("TextOnSpot(Clone)"));
         Assert.Equal("isHit", p.heartsHitAnim.trigger);
 
@@ -97,6 +103,7 @@ public class BattleTests
 
         p.hp = 100;
         p.currentCritical = -1;
+        thug.GetComponent<Enemy>().souls = 0;
         while (thug.GetComponent<SkeletonAnimation>().AnimationName != "idle") Host.Frame();
         Play.Click(thug);
         Assert.Equal("hit", thug.GetComponent<SkeletonAnimation>().AnimationName);
@@ -142,7 +149,9 @@ public class BattleTests
         Assert.Equal(13, second.health);
         Assert.NotNull(Host.Objects.FirstOrDefault(g => g.name.StartsWith("TextOnSpot_") && !g.name.Contains("White")));
         second.health = 1;
+        second.souls = 25;
         Play.Click(second.gameObject);
+        Assert.Equal(55, Host.Objects.Where(g => g.tag == "SoulDrop").Sum(g => g.GetComponent<SoulDrop>().qty));
         Assert.Equal(2, p.xpLevel);
         Assert.Equal(0, p.xp);
         Assert.Equal(40, p.XPMax);
@@ -166,6 +175,12 @@ public class BattleTests
         GameObject[] souls = Host.Objects.Where(g => g.tag == "SoulDrop").ToArray();
         Assert.Equal(3, souls.Length);
         Assert.All(souls, s => Assert.True(s.GetComponent<SoulDrop>().isActive));
+        Rigidbody pulled = souls[0].GetComponent<Rigidbody>();
+        float x = souls[0].transform.position.x - Camera.main.transform.position.x, y = -0.2f - Camera.main.transform.position.y;
+        Play.Do("mouse " + (x + 1.5f) + " " + y);
+        Assert.True(pulled.isKinematic);
+        Play.Do("mouse " + (x + 10) + " " + y);
+        Assert.False(pulled.isKinematic);
         foreach (GameObject soul in souls)
             if (soul) Play.Do("mouse " + (soul.transform.position.x + 0.5f) + " -0.2", "wait 0.7");
         Assert.All(souls, s => Assert.True(s == null));

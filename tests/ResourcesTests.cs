@@ -76,6 +76,9 @@ public class ResourcesTests
         Play.Do("send ChestCanvas arrowPressed 1", "send ChestCanvas arrowPressed 1");
         Assert.Equal("2", Text("ChestLevelText"));
         Assert.Equal("20", Text("ChestCostText"));
+        p.chestLevel = 3;
+        Play.Do("send ChestCanvas arrowPressed 1");
+        Assert.Equal("5", Text("ChestCostText"));
         Play.Do("send ChestCanvas arrowPressed -1", "send ChestCanvas arrowPressed -1", "send ChestCanvas arrowPressed -1");
         Assert.Equal("0", Text("ChestLevelText"));
 
@@ -283,6 +286,12 @@ public class ResourcesTests
         Assert.Contains("Song ended", Play.Log);
         Play.Do("wait 60");
         Assert.Equal(2, Play.Log.Split('\n').Count(l => l.StartsWith("[sound] Resources")));
+
+        int ended = Play.Log.Split('\n').Count(l => l == "Song ended");
+        while (Play.Log.Split('\n').Count(l => l == "Song ended") == ended) Host.Frame();
+        Play.ToBattle("FightClub");
+        Play.Do("wait 60");
+        Assert.DoesNotContain("[sound] Resources", Play.Log.Substring(Play.Log.LastIndexOf("[scene] Battle")));
         Play.NoErrors();
     }
 
