@@ -16,8 +16,8 @@ public static class Extensions {
         if (num >= 100000000)
         {
             _num = num.ToString(); //388669061
-            temp1 = _num.Substring(0, 3); // 388
-            temp2 = _num.Substring(3, 1); // 6
+            temp1 = _num.Substring(0, _num.Length - 6); // 388
+            temp2 = _num.Substring(_num.Length - 6, 1); // 6
             final = temp1 + "," + temp2 + "M"; // 388,6M
             return final;
         }

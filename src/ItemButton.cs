@@ -47,7 +47,7 @@ public class ItemButton : MonoBehaviour {
         }
         
         am = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<AudioManager>();
-        rc = GameObject.FindGameObjectWithTag("ResourceCanvas").GetComponent<ResourceCanvas>();
+        rc = GameObject.FindGameObjectWithTag("ResourceCanvas")?.GetComponent<ResourceCanvas>();
         inv = GameObject.FindGameObjectWithTag("Inventory").GetComponent<Inventory>();
         weaponIcon = GameObject.FindGameObjectWithTag("WeaponIcon");
         armorIcon = GameObject.FindGameObjectWithTag("ArmorIcon");
@@ -205,11 +205,15 @@ public class ItemButton : MonoBehaviour {
             break;
         }
         // Stats are recalculated after the slot change so the texts below show the new totals;
-        // unlike sell, these writes are not guarded against a missing text.
+        // as in sell, a missing text is skipped.
         player.calculateStats();
-        attackText.text = "ATK " + player.currentAttack.ToString();
-        defenseText.text = "DEF " + player.currentDefense.ToString();
-        criticalText.text = "CRIT " + player.currentCritical.ToString();
+        try {
+            attackText.text = "ATK " + player.currentAttack.ToString();
+            defenseText.text = "DEF " + player.currentDefense.ToString();
+            criticalText.text = "CRIT " + player.currentCritical.ToString();
+        } catch {
+
+        }
     }
 
     public void sell(){

@@ -28,10 +28,11 @@ public class SceneLoader : MonoBehaviour {
 	void Update()
 	{
 	
-		// Input.anyKeyDown is true only on the frame of a press, so one press starts one fade and
-		// load.
+		// Input.anyKeyDown is true only on the frame of a press, and the flag is cleared, so only
+		// the first press starts a fade and load.
 		if (isPressAnyKey & Input.anyKeyDown) {
 
+			isPressAnyKey = false;
 			p = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
 			am.playSound("Click");
 			GameObject.Instantiate(Resources.Load("Prefabs/BlackScreen"));

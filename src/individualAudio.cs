@@ -16,8 +16,8 @@ public class individualAudio : MonoBehaviour {
 		am = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<AudioManager>();
 		audio = GetComponent<AudioSource>(); 
 
-		// offsetVolume is applied only here. The delayed check sets the plain manager level. If
-		// both flags are set, music wins because it is assigned last.
+		// offsetVolume is added here and again by the delayed check. If both flags are set,
+		// music wins because it is assigned last.
 		if(isSound == true){
 
 			audio.volume = am.soundLevel+offsetVolume;
@@ -38,11 +38,11 @@ public class individualAudio : MonoBehaviour {
 		yield return new WaitForSeconds(delay);
 		if(isSound == true){
 
-			audio.volume = am.soundLevel;
+			audio.volume = am.soundLevel+offsetVolume;
 			
 		}
 		if (isMusic== true){
-			audio.volume = am.musicLevel;
+			audio.volume = am.musicLevel+offsetVolume;
 			
 		}
 
