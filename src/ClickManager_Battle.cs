@@ -104,8 +104,8 @@ public class ClickManager_Battle : MonoBehaviour {
 					if(isCritHit){
 						// Picks 1 to 3, since the upper bound is exclusive, choosing one of three
 						// crit text colours.
-						int ya = UnityEngine.Random.Range (1,4);
-						switch(ya){
+						int textColor = UnityEngine.Random.Range (1,4);
+						switch(textColor){
 						case 1: GameHud.Instance.TextOnSpot("TextOnSpot_Green",damageText,5f,textPos,isCritHit);
 							break;
 						case 2: GameHud.Instance.TextOnSpot("TextOnSpot_Yellow",damageText,5f,textPos,isCritHit);

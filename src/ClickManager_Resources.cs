@@ -12,8 +12,8 @@ public class ClickManager_Resources : MonoBehaviour {
     public GameObject inventoryMenu;
     public Vector3 mousePoint;
     public GameObject chest;
-    int i;
-	int i2;
+    int forceX;
+	int forceZ;
 	GameObject soul;
 	GameObject itemDrop;
 	ResourceCanvas rc;
@@ -112,10 +112,10 @@ public class ClickManager_Resources : MonoBehaviour {
 						rb.AddForce(Vector3.up * 100);
 						// The sideways push is -65 to 64 and the backward push 0 to 19, scattering
 						// each soul.
-						i = UnityEngine.Random.RandomRange(-65,65);
-						i2 = UnityEngine.Random.RandomRange(0,20);
-						rb.AddForce(Vector3.left * i);
-						rb.AddForce(Vector3.forward * -i2);
+						forceX = UnityEngine.Random.RandomRange(-65,65);
+						forceZ = UnityEngine.Random.RandomRange(0,20);
+						rb.AddForce(Vector3.left * forceX);
+						rb.AddForce(Vector3.forward * -forceZ);
 					}
 				}
 
@@ -153,10 +153,10 @@ public class ClickManager_Resources : MonoBehaviour {
 							rb.AddForce(Vector3.up * 200);
 							// -160 to 59 negated in the force, so item drops lean to one side more
 							// than the soul scatter does.
-							i = UnityEngine.Random.RandomRange(-160,60);
-							i2 = UnityEngine.Random.RandomRange(25,30);
-							rb.AddForce(Vector3.left * -i);
-							rb.AddForce(Vector3.forward * -i2);
+							forceX = UnityEngine.Random.RandomRange(-160,60);
+							forceZ = UnityEngine.Random.RandomRange(25,30);
+							rb.AddForce(Vector3.left * -forceX);
+							rb.AddForce(Vector3.forward * -forceZ);
 						}
 
 					}

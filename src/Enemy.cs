@@ -23,17 +23,11 @@ public class Enemy : MonoBehaviour {
 	private Player p;
 	private WaveManager wm;
 	Animator a;
-	string str0 = "";
-	string str1 = "";
-	string str2 = "";
-	string str3 = "";
-	int int0 = 0;
-	int int1 = 0;
-	int int2 = 0;
-	int int3 = 0;
-	float f0 = 0;
-	float f1 = 0; 
-	float f2 = 0;
+	string soulsString = "";
+	int index = 0;
+	int soulCount = 0;
+	int soulValue = 0;
+	float dropDelay = 0;
 	// Use this for initialization
 	void Start () {
 		p = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
@@ -79,17 +73,17 @@ public class Enemy : MonoBehaviour {
 	private void enemyDrops()
 	{
 		//drop soul items depending on amount of souls
-		str0 = souls.ToString();
+		soulsString = souls.ToString();
 		// A souls value below 1 gives digit 0 and drops no soul; a negative souls value gives
 		// "-", which int.Parse cannot read.
-		str0 = str0.Substring(0,1);
-		int1 = int.Parse(str0);
-		int2 = int1 == 0 ? 0 : (int)souls/int1; //the actual value each soul should have!
-		for (int0 = 1;int0 <= int1;int0++)
+		soulsString = soulsString.Substring(0,1);
+		soulCount = int.Parse(soulsString);
+		soulValue = soulCount == 0 ? 0 : (int)souls/soulCount; //the actual value each soul should have!
+		for (index = 1;index <= soulCount;index++)
 		{
 			soul = (GameObject)Instantiate(Resources.Load("Prefabs/Inventory/SoulDrop"));
 			// The first souls take one more each for the remainder, so together they hold all souls.
-			soul.GetComponent<SoulDrop>().qty = int2 + (int0 <= (int)souls % int1 ? 1 : 0);
+			soul.GetComponent<SoulDrop>().qty = soulValue + (index <= (int)souls % soulCount ? 1 : 0);
 			soul.transform.position = new Vector3 (transform.position.x, transform.position.y+2, -1);
 			rb = soul.GetComponent<Rigidbody>();
 			rb.AddForce(Vector3.up * 100);
@@ -102,16 +96,16 @@ public class Enemy : MonoBehaviour {
 		
 		
 		if (drops.Count > 0) {
-			for(int0 = 0;int0 < drops.Count;int0++){
+			for(index = 0;index < drops.Count;index++){
 				// The roll is 0 to 100, so dropPerc 100 always drops and dropPerc 0 still drops 1
 				// in 101.
 				int roll = UnityEngine.Random.Range(0,101);
-				if (roll <= drops[int0].dropPerc) {
+				if (roll <= drops[index].dropPerc) {
 					itemDropCanvas = Instantiate(Resources.Load("Prefabs/ItemDropCanvas")) as GameObject;
 					// Staggers each canvas by index times 2, so several drops do not overlap.
-					f0 = int0 * 2;
-					itemDropCanvas.GetComponentInChildren<ItemDropCanvas>().initialize(f0,drops[int0].ID);
-					gm.invEarnedInSession.Add(drops[int0].ID);
+					dropDelay = index * 2;
+					itemDropCanvas.GetComponentInChildren<ItemDropCanvas>().initialize(dropDelay,drops[index].ID);
+					gm.invEarnedInSession.Add(drops[index].ID);
 
 
 

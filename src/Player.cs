@@ -29,7 +29,7 @@ public class Player : MonoBehaviour {
 	public GameObject waveText;
 
 	private GameManager gm;
-	private int i0, i1;
+	private int displayedSouls;
 	public Vector3 playerPosition;
 	public Vector3 playerHiddenPosition;
 	public string defaultStance;
@@ -125,8 +125,8 @@ public class Player : MonoBehaviour {
 		xpbarImage.fillAmount = xpPerc;
 
 		// Souls are kept as a float because of fractional rates, and truncated only for display.
-		i0 = (int)souls;
-		soulsText.text = i0.numFormat();
+		displayedSouls = (int)souls;
+		soulsText.text = displayedSouls.numFormat();
 
 		levelText.text = xpLevel.ToString ();
 	}

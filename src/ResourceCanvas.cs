@@ -11,7 +11,7 @@ public class ResourceCanvas : MonoBehaviour {
 
 	public bool isSettings;
 
-	private int i;
+	private int displayedSouls;
 	private InventoryMenu im;
 	private Text soulsText;
 	public GameObject inventoryMenu;
@@ -91,8 +91,8 @@ public class ResourceCanvas : MonoBehaviour {
 	
 	void Update ()
 	{
-		i = (int)player.souls;
-		soulsText.text = i.numFormat ();
+		displayedSouls = (int)player.souls;
+		soulsText.text = displayedSouls.numFormat ();
 
 	}
 

@@ -40,8 +40,6 @@ public class WaveManager : MonoBehaviour {
 	private Text txtWaveNumber;
 	
 	public Wave w = new Wave();
-
-	private static Dictionary<string,int> cl;
 	
 	// Use this for initialization
 	void Start () {
