@@ -23,23 +23,23 @@ public class AudioManager : MonoBehaviour {
         {
             // Each call creates a new instance; setLevels only reaches the AudioSources on this
             // object, so these never get soundLevel.
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/PunchAudio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/PunchAudio"));
         }
         if (s == "Punch2")
         {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/Punch2Audio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/Punch2Audio"));
         }
         if (s == "Punch3")
         {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/Punch3Audio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/Punch3Audio"));
         }
         if (s == "Punch4")
         {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/Punch4Audio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/Punch4Audio"));
         }
         if (s == "Kick")
         {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/KickAudio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/KickAudio"));
         }
         if (s == "Click") {
             // The indices refer to the order of AudioSource components on this object. Reordering
@@ -53,19 +53,19 @@ public class AudioManager : MonoBehaviour {
 			audio [7].Play ();
 		}
 		if (s == "Gun") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/GunAudio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/GunAudio"));
         }
 		if (s == "AlienGun") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/AlienGunAudio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/AlienGunAudio"));
         }
 		if (s == "SoulPickup") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/SoulAudio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/SoulAudio"));
         }
 		if (s == "IndividualPunch") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/PunchAudio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/PunchAudio"));
         }
         if (s == "SellItem") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/SellItem"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/SellItem"));
         }
 		if (s == "Death") {
 			audio [11].Play ();
@@ -83,13 +83,13 @@ public class AudioManager : MonoBehaviour {
 			audio [15].Play ();
 		}
 		if (s == "Sword1") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/Sword1Audio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/Sword1Audio"));
         }
 		if (s == "Sword2") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/Sword2Audio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/Sword2Audio"));
         }
 		if (s == "Sword3") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/Sword3Audio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/Sword3Audio"));
         }
 		if (s == "NewWave") {
 			audio [19].Play ();
@@ -98,7 +98,7 @@ public class AudioManager : MonoBehaviour {
 			audio [20].Play ();
 		}
 		if (s == "Shotgun") {
-            GameObject o = (GameObject)Instantiate(Resources.Load("Prefabs/IndividualAudio/ShotgunAudio"));
+            Instantiate(Resources.Load("Prefabs/IndividualAudio/ShotgunAudio"));
         }
 
     }

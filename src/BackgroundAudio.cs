@@ -167,11 +167,10 @@ public class BackgroundAudio : MonoBehaviour
 
 	public IEnumerator musicEnd(float delay,string clip){
 
-		string calledClip = clip;
 		yield return new WaitForSeconds (delay);
 		// A stale timer whose clip has since been replaced does nothing, so only the latest track
 		// chains to the next one.
-		if(calledClip == currentClip){
+		if(clip == currentClip){
 			print ("Song ended");
 			//pause between plays
 			if (Application.loadedLevelName == "Resources") {

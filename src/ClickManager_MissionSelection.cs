@@ -35,7 +35,7 @@ public class ClickManager_MissionSelection : MonoBehaviour {
 					gm.currentMission = hit.collider.gameObject.tag;
 
 					am.playSound("Click");
-					GameObject fade = (GameObject)Instantiate (Resources.Load ("Prefabs/BlackScreen"));
+					Instantiate (Resources.Load ("Prefabs/BlackScreen"));
 					// The one-second delay lets the black-screen fade play before Battle loads.
 					StartCoroutine(delayedLoadScene(1f,"Battle"));
 				}
@@ -44,14 +44,14 @@ public class ClickManager_MissionSelection : MonoBehaviour {
 				{
 					gm.currentMission = hit.collider.gameObject.tag;
 					am.playSound("Click");
-					GameObject fade = (GameObject)Instantiate (Resources.Load ("Prefabs/BlackScreen"));
+					Instantiate (Resources.Load ("Prefabs/BlackScreen"));
 					StartCoroutine(delayedLoadScene(1f,"Battle"));
 				}
 				if(hit.collider.gameObject.tag == "StreetRiot")
 				{
 					gm.currentMission = hit.collider.gameObject.tag;
 					am.playSound("Click");
-					GameObject fade = (GameObject)Instantiate (Resources.Load ("Prefabs/BlackScreen"));
+					Instantiate (Resources.Load ("Prefabs/BlackScreen"));
 					StartCoroutine(delayedLoadScene(1f,"Battle"));
 				}
 			}

@@ -142,7 +142,7 @@ public class ClickManager_Resources : MonoBehaviour {
 						if(chestItems.Count() <= 0)
 						{
 							am.playSound("InventoryFull");
-							GameObject noLuck = (GameObject)Instantiate (Resources.Load ("Prefabs/NoLuckThisTimeCanvas"));
+							Instantiate (Resources.Load ("Prefabs/NoLuckThisTimeCanvas"));
 
 						}
 						foreach( int item in chestItems)
@@ -237,7 +237,7 @@ public class ClickManager_Resources : MonoBehaviour {
             if (canPlayInventoryFull)
             {
                 am.playSound("InventoryFull");
-                GameObject YourInventoryIsFullCanvas = Instantiate(Resources.Load("Prefabs/InventoryFullCanvas")) as GameObject;
+                Instantiate(Resources.Load("Prefabs/InventoryFullCanvas"));
                 StartCoroutine(inventoryFullCoolDown(0.2f));
             }
 		}
@@ -249,7 +249,7 @@ public class ClickManager_Resources : MonoBehaviour {
 			if (stackCount>= 99 && canPlayInventoryFull)
 			{
 				am.playSound("InventoryFull");
-				GameObject YourInventoryIsFullCanvas = Instantiate (Resources.Load ("Prefabs/InventoryFullCanvas")) as GameObject;
+				Instantiate (Resources.Load ("Prefabs/InventoryFullCanvas"));
 				StartCoroutine(inventoryFullCoolDown(0.2f));
 			}
 

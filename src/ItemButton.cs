@@ -117,8 +117,7 @@ public class ItemButton : MonoBehaviour {
         if (database.items[ID].requiredLevel > player.xpLevel){
             cleared = false;
             am.playSound("InventoryFull");
-            GameObject toolTip =
-            (GameObject)Instantiate(Resources.Load("Prefabs/LevelNotHighEnoughCanvas"));
+            Instantiate(Resources.Load("Prefabs/LevelNotHighEnoughCanvas"));
         } else {
             cleared = true;
         }

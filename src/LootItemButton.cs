@@ -81,8 +81,7 @@ public class LootItemButton : MonoBehaviour {
             if (canPlayInventoryFull){
                 am.playSound("InventoryFull");
                 print("INV FULL 1");
-                GameObject toolTip =
-                (GameObject)Instantiate(Resources.Load("Prefabs/InventoryFullCanvas"));
+                Instantiate(Resources.Load("Prefabs/InventoryFullCanvas"));
                 // The warning plays at most once every 2 seconds per button, so take-all over a
                 // full inventory doesn't pile up warnings.
                 StartCoroutine(inventoryFullCoolDown(2));
@@ -98,8 +97,7 @@ public class LootItemButton : MonoBehaviour {
                 if (canPlayInventoryFull){
                     am.playSound("InventoryFull");
                     print("INV FULL 2");
-                    GameObject toolTip =
-                    (GameObject)Instantiate(Resources.Load("Prefabs/InventoryFullCanvas"));
+                    Instantiate(Resources.Load("Prefabs/InventoryFullCanvas"));
                     StartCoroutine(inventoryFullCoolDown(2));
                 }
             } else {
@@ -109,7 +107,7 @@ public class LootItemButton : MonoBehaviour {
                 int qty;
                 // The shown text is the quantity; blank or non-numeric text parses to 0, which
                 // takes the else branch and shows -1.
-                int.TryParse(itemQTY.text.ToString(), out qty);
+                int.TryParse(itemQTY.text, out qty);
                 if (qty == 1){
                     ttc.toggleToolTipJunk(false);
                     ttc.toggleToolTipEquip(false);

@@ -166,7 +166,7 @@ public class Player : MonoBehaviour {
 			print ("Entered Method with xpLevel:" + xpLevel + " Cap is:" + levelCap);
 			am.playSound("LevelUp");
 
-			GameObject levelUp = Instantiate (Resources.Load ("Prefabs/LevelUpCanvas")) as GameObject;
+			Instantiate (Resources.Load ("Prefabs/LevelUpCanvas"));
 
 			// Each level adds 10 base health before recalculating, so the refill below uses the
 			// new maximum.

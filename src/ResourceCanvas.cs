@@ -219,7 +219,7 @@ public class ResourceCanvas : MonoBehaviour {
 		am.playSound ("Click");
 		inventoryMenu.SetActive (false);
 		equipmentMenu.SetActive (false);
-		GameObject settingsCanvas = GameObject.Instantiate(Resources.Load("Prefabs/settingsCanvas")) as GameObject;
+		GameObject.Instantiate(Resources.Load("Prefabs/settingsCanvas"));
 	}
 }
 

@@ -211,7 +211,7 @@ public class _GameSaveLoad : MonoBehaviour {
 
 		LoadXML(); // this loads the select xml file
 		
-		if(_data.ToString() != String.Empty)
+		if(_data != String.Empty)
 		{
 			myData = (UserData)DeserializeObject(_data);
 		}
@@ -355,7 +355,6 @@ public class _GameSaveLoad : MonoBehaviour {
 		XmlSerializer xs = new XmlSerializer(typeof(UserData));
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		xs.Serialize(xmlTextWriter, pObject);
-		memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
 		XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
 		return XmlizedString;
 	}
@@ -364,7 +363,6 @@ public class _GameSaveLoad : MonoBehaviour {
 	private object DeserializeObject(string pXmlizedString) {
 		XmlSerializer xs = new XmlSerializer(typeof(UserData));
 		MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
-		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		return xs.Deserialize(memoryStream);
 	}
 
@@ -385,9 +383,8 @@ public class _GameSaveLoad : MonoBehaviour {
 	private void LoadXML()
 	{
 		StreamReader r = File.OpenText(Path.Combine(_FileLocation, _FileName));
-		string _info = r.ReadToEnd();
+		_data = r.ReadToEnd();
 		r.Close();
-		_data=_info;
 	}
 
 	/// <summary>

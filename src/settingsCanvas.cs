@@ -60,7 +60,7 @@ public class settingsCanvas : MonoBehaviour {
 		pac.emptyHands();
 		gsl.loadOriginalStats();
 
-		GameObject bs = (GameObject)Instantiate(Resources.Load("Prefabs/BlackScreen"));
+		Instantiate(Resources.Load("Prefabs/BlackScreen"));
 		StartCoroutine(delayedRestart(1));		
 	
 	}
