@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /*
- * Clickmaanger is a class that manages all input during battle
+ * ClickManager_Battle is a class that manages all input during battle
  * */
 public class ClickManager_Battle : MonoBehaviour {
 
